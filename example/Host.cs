@@ -12,7 +12,6 @@ public static class Host
 {
     public static void Main()
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Start();
         for (string line; !Engine.Quit && (line = Console.ReadLine()) != null;)
         {
@@ -24,6 +23,7 @@ public static class Host
     /// <summary>Starts the game: the build list, then the Menu scene and its first frame.</summary>
     public static void Start()
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.Reset();
         Engine.Scenes.Add(("Menu", Menu));
         for (int i = 1; i <= 15; i++) Engine.Scenes.Add(("Level" + i, Level));

@@ -349,7 +349,7 @@ namespace UnityEngine
             foreach (var line in System.IO.File.ReadAllLines(File))
             {
                 var part = line.Split('\t');
-                values[part[0]] = part[1] == "int" ? int.Parse(part[2], CultureInfo.InvariantCulture) : float.Parse(part[2], CultureInfo.InvariantCulture);
+                values[part[0]] = part[1] == "int" ? (object)int.Parse(part[2], CultureInfo.InvariantCulture) : float.Parse(part[2], CultureInfo.InvariantCulture);
             }
         }
 
