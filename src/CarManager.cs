@@ -63,11 +63,11 @@ public class CarManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only sets the flag; nothing in this class reads NoAdsPurchased.
+    /// Sets the "AddsRemoved" flag that AdsPlugin.ShowAd reads, so interstitials stop.
     /// </summary>
     public void NoAds()
     {
-        PlayerPrefs.SetInt("NoAdsPurchased", 1);
+        PlayerPrefs.SetInt("AddsRemoved", 1);
     }
 
     /// <summary>

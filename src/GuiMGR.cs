@@ -49,8 +49,9 @@ public class GuiMGR : MonoBehaviour
     void Start()
     {
         
-        // Every session begins in START; ShowMenu is the only shown code that moves it to MENU.
+        // Every session begins in START, then moves on to the menu through ShowMenu.
         mainstate = MainStates.START;
+        ShowMenu();
 
 
     } // end start
