@@ -236,7 +236,8 @@ public class MenuMgr : MonoBehaviour
     {
         Time.timeScale = 1;
         // Assumes the next mission is the next scene in the build order. On the last scene the
-        // index is out of range.
+        // index is out of range. Level N has build index N, and LevelNo of level N+1 is N.
+        LevelNo = SceneManager.GetActiveScene().buildIndex;
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex+1);
         GuiMGR.Instance.mainstate = GuiMGR.MainStates.GAME;
     }
@@ -520,6 +521,8 @@ public class MenuMgr : MonoBehaviour
         }
         else if (Input.GetKeyDown(KeyCode.Escape) && GuiMGR.Instance.mainstate == GuiMGR.MainStates.QUIT)
         {
+            // Menu stays active under the quit dialog, so the MENU branch below would not hide it.
+            Quit.SetActive(false);
             GuiMGR.Instance.mainstate = GuiMGR.MainStates.MENU;
         }
         
