@@ -68,7 +68,7 @@ public static class Host
     {
         string[] part = target.Split('.');
         Type type = ComponentType(part[0]);
-        var script = (MonoBehaviour)Engine.Live.Where(o => o.activeInHierarchy).Select(o => o.GetComponent(type)).FirstOrDefault(c => c != null)
+        var script = (MonoBehaviour)UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault()
             ?? throw new ArgumentException("no active " + part[0]);
         ParameterInfo[] parameters = type.GetMethod(part[1]).GetParameters();
         Engine.Call(script, part[1], parameters.Select(p => p.ParameterType == typeof(int) ? (object)int.Parse(argument) : Find(argument)).ToArray());

@@ -70,9 +70,14 @@ namespace UnityEngine
             foreach (var s in Scripts(true)) Call(s, "LateUpdate");
             GUI.Labels.Clear();
             foreach (var s in Scripts(true)) Call(s, "OnGUI");
+            RemoveDestroyed();
+            keys.Clear();
+        }
+
+        static void RemoveDestroyed()
+        {
             foreach (var o in objects.Where(o => o.destroyed)) o.transform.SetParent(null);
             objects.RemoveAll(o => o.destroyed);
-            keys.Clear();
         }
 
         /// <summary>The awake scripts of active objects that have (or have not yet) started, in the order they were made.</summary>
@@ -84,7 +89,7 @@ namespace UnityEngine
             activeScene = pendingScene;
             pendingScene = -1;
             foreach (var o in objects.Where(o => !o.Kept)) o.destroyed = true;
-            objects.RemoveAll(o => o.destroyed);
+            RemoveDestroyed();
             building = true;
             try { Scenes[activeScene].build(); }
             finally { building = false; }
@@ -135,9 +140,11 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Component => FindObjectsOfType<T>().FirstOrDefault();
 
+        public static T[] FindObjectsOfType<T>() where T : Component => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+
         /// <summary>Components of active objects only.</summary>
-        public static T[] FindObjectsOfType<T>() where T : Component =>
-            Engine.Live.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
+        public static Object[] FindObjectsOfType(Type type) =>
+            Engine.Live.Where(o => o.activeInHierarchy).SelectMany(o => o.components).Where(type.IsInstanceOfType).ToArray();
     }
 
     public class GameObject : Object
@@ -339,8 +346,6 @@ namespace UnityEngine
     {
         const string File = "PlayerPrefs.txt";
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-
-        static PlayerPrefs() => Load();
 
         internal static void Load()
         {
