@@ -42,11 +42,12 @@ public class GamOVerTrigger : MonoBehaviour
 
     private void OnTriggerEnter(Collider COL)
     {
-        if (COL.gameObject.tag == "Player")
+        if (COL.gameObject.tag == "Player" && !CompleteLevel)
           
         {
 
-            // Read every frame by LevelMGr to stop the countdown once the finish is reached.
+            // Read every frame by LevelMGr to stop the countdown once the finish is reached; the
+            // check above makes a second entry pay nothing and show no second result.
             CompleteLevel = true;
             // Drift score is paid out as coins whether the level is won or failed.
             MenuMgr.instance.Coins = MenuMgr.instance.Coins + DriftManager.instance.totalDriftScore;

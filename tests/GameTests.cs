@@ -205,7 +205,8 @@ public class GameTests : IDisposable
     public void FinishPaysTheDriftScoreInSlowMotionThenCompletesOrFails()
     {
         PlayLevel1();
-        Run("drive 600 10 10", "enter Finish Car0");
+        // A second entry into the finish pays nothing more.
+        Run("drive 600 10 10", "enter Finish Car0", "enter Finish Car0");
         Assert.Equal(DriftManager.instance.totalDriftScore, MenuMgr.instance.Coins);
         Assert.Equal(0.2f, Time.timeScale);
         Run("frames 155");
