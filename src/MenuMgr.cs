@@ -61,13 +61,14 @@ public class MenuMgr : MonoBehaviour
 
     void Start()
     {
-        // Restores which quality button is disabled from the saved index 0, 1 or 2. Any other
-        // value leaves all three buttons as they were.
+        // Restores the saved quality index 0, 1 or 2: its quality level and which button is
+        // disabled. Any other value leaves the level and all three buttons as they were.
         if (PlayerPrefs.GetInt("Quality") == 0) 
     {
         q1.interactable=false;
         q2.interactable = true;
         q3.interactable = true;
+        QualitySettings.SetQualityLevel(2, true);
         }
 
     if(PlayerPrefs.GetInt("Quality") == 1) 
@@ -75,6 +76,7 @@ public class MenuMgr : MonoBehaviour
         q1.interactable = true;
         q2.interactable = false;
         q3.interactable = true;
+        QualitySettings.SetQualityLevel(3, true);
         }
 
         if (PlayerPrefs.GetInt("Quality") == 2) 
@@ -82,6 +84,7 @@ public class MenuMgr : MonoBehaviour
             q1.interactable = true;
             q2.interactable = true;
             q3.interactable = false;
+            QualitySettings.SetQualityLevel(4, true);
         }
 
         // Set to 0.5 here, then overwritten from AudioListener.volume two lines later, so the
