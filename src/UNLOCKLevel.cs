@@ -24,8 +24,9 @@ public class UNLOCKLevel : MonoBehaviour
     void Update()
     {
         // Checked every frame so the screen tracks saved progress. The default of 1 keeps level
-        // one open on a fresh save; for example, a value of 3 hides padlocks 0 to 2.
-        for (int i = 0; i < PlayerPrefs.GetInt("UnlockedLevels", 1); i++) //1 = numero de fases desbloqueados
+        // one open on a fresh save; for example, a value of 3 hides padlocks 0 to 2. Finishing the
+        // last level counts one past the padlocks, so the loop stops at the last one.
+        for (int i = 0; i < PlayerPrefs.GetInt("UnlockedLevels", 1) && i < LockedIMages.Length; i++) //1 = numero de fases desbloqueados
         {
             LockedIMages[i].SetActive(false);
         }

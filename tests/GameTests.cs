@@ -151,6 +151,13 @@ public class GameTests : IDisposable
         Run("click MenuMgr.LevelBack");
         Assert.Equal(State.WEAPONS, Now);
         Assert.True(Active("Car"));
+        // Finishing the last level, the highest open, leaves the level select whole.
+        PlayerPrefs.SetInt("UnlockedLevels", 15);
+        Run("click MenuMgr.Levels", "click MenuMgr.PlayLevel15");
+        SlideToTheFinish();
+        Restart();
+        Run("click MenuMgr.Play", "click MenuMgr.Levels", "frames 1");
+        Assert.True(Active("Done10"));
     }
 
     [Fact]
