@@ -31,11 +31,11 @@ public class LevelMGr : MonoBehaviour
     //This Variable define Player
     public GameObject Player;
     public float Distance;
-    bool go;
+    bool timeUp;
 
     void OnEnable()
     {
-        go = false;
+        timeUp = false;
     }
 
     /// <summary>
@@ -86,12 +86,12 @@ public class LevelMGr : MonoBehaviour
 
         else
         {
-            // The go flag makes the failure result fire once instead of every frame after time
+            // The timeUp flag makes the failure result fire once instead of every frame after time
             // runs out.
-            if (go == false)
+            if (timeUp == false)
             {
                 Debug.Log("failed");
-                go = true;
+                timeUp = true;
                 if (RemainingTime <= 0)
                 {
 
