@@ -14,7 +14,6 @@ public class LevelMGr : MonoBehaviour
     // Public variables for timer.
     public Text Time1;
     public int displayMinutes, displaySeconds, displayFractionSeconds;
-    string Timer_text;
     public int LevelComTime;
     public float RemainingTime = 10;
     public float TotalTime = 10;
@@ -122,8 +121,7 @@ public class LevelMGr : MonoBehaviour
         // Example: 75.42 gives 01:15:42, with hundredths taken from the fractional part.
         displayFractionSeconds = (int)(timerCounter * 100) % 100;
         // update timer text here, for example:
-        Timer_text = string.Format("{0:00}:{1:00}:{2:00}", displayMinutes, displaySeconds, displayFractionSeconds);
-        return Timer_text;
+        return string.Format("{0:00}:{1:00}:{2:00}", displayMinutes, displaySeconds, displayFractionSeconds);
     }
 
 
