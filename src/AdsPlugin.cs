@@ -24,7 +24,7 @@ public class AdsPlugin : MonoBehaviour
 
     }
 
-    static Heyzap.HZIncentivizedAd.AdDisplayListener av;
+    static HZIncentivizedAd.AdDisplayListener av;
 
 
     HZIncentivizedAd.AdDisplayListener listener = delegate (string adState, string adTag)
@@ -50,8 +50,8 @@ public class AdsPlugin : MonoBehaviour
         HZInterstitialAd.Fetch();
         HZVideoAd.Fetch();
         HZIncentivizedAd.Fetch();
-        Heyzap.HZIncentivizedAd.SetDisplayListener(listener);
-        Heyzap.HZBannerAd.ShowWithOptions(new HZBannerShowOptions { Position = "bottom" });
+        HZIncentivizedAd.SetDisplayListener(listener);
+        HZBannerAd.ShowWithOptions(new HZBannerShowOptions { Position = "bottom" });
 
     }
 
